@@ -15,7 +15,7 @@ public class GameManager : PersistentSingleton<GameManager>
     private GameState _currentState;
     private Transform _gamePlay;
     private float _scaleSubstract;
-    private Spawner _spawner;
+    private TelvalioSpawner _spawner;
     private GameObject _player;
     private Rigidbody2D _playerRigid;
     private int _currentMaxSore;
@@ -91,7 +91,7 @@ public class GameManager : PersistentSingleton<GameManager>
         _projectileCount = 3;
         _playerHighScore = 0.0f;
         _scaleSubstract = 0.05f;
-        _currentMaxSore = PersistentSingleton<Parallax>.Instance.scoresForCloud[0];
+        _currentMaxSore = Parallax.Instance.scoresForCloud[0];
         _phaseId = 1;
         _playerMultiplier = 1.0f;
         _gamePlay.transform.gameObject.SetActive(false);
@@ -313,7 +313,7 @@ public class GameManager : PersistentSingleton<GameManager>
 
 
         _firetailTime = 0;
-        PersistentSingleton<Parallax>.Instance.cloudPhasesCompleted = 0;
+        Parallax.Instance.cloudPhasesCompleted = 0;
         enemyspawntimer =  0;
         pickupspawntimer = 0;
         _speedUpTimer = 0;
@@ -785,5 +785,6 @@ public class GameManager : PersistentSingleton<GameManager>
                 LocalHighScores.Instance.AddToLocalScores((float)PlayerHighScore, LocalHighScores.Instance.LocalVikingScores);
                 break;
         }
+        LocalHighScores.Instance.SaveLBData();
     }
 }

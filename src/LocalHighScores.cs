@@ -67,7 +67,7 @@ public class LocalHighScores : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-
+        LoadLBData();
 	}
 
     private void Awake()

@@ -417,7 +417,7 @@ public class Menus : MonoBehaviour
                 break;
                 
             case "ResetButton":
-                AchievementManager.instance._achievements.Reset();
+                AllAchievements.Instance.CreateAchievements();
                 break;
                 
             case "FortuneBtn":
@@ -755,7 +755,7 @@ public class Menus : MonoBehaviour
         {
             _playerScoreText.text = GameManager.Instance.PlayerHighScore.ToString("0").ToUpper();
             _shroomText.text = GameMgrPasser.instance._mushroomsInRun.ToString();
-            __gameTimeText.text = GameManager.Instance._gameHours.ToString() + ":" + GameManager.Instance._gameHours.ToString();
+            __gameTimeText.text = GameManager.Instance._gameHours.ToString() + ":" + GameManager.Instance._gameMinutes.ToString();
 
         }
         if (UIManager.Instance.CurrentMenuState == MenuState.ScoreScreen)

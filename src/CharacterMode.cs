@@ -1,0 +1,8 @@
+public enum CharacterMode
+{
+    Small,
+    Normal,
+    Medium,
+    Big,
+    Berserk
+}

@@ -1,0 +1,8 @@
+public enum GameDifficulties
+{
+    Easy,
+    Medium,
+    Hard,
+    Viking,
+    Prilly
+}

@@ -1,0 +1,7 @@
+public enum GamePhase
+{
+    Normal,
+    Cloud,
+    Standard,
+    Meteriote
+}

@@ -1,0 +1,8 @@
+public enum GameState
+{
+    InMenus,
+    Gameplay,
+    GameOver,
+    Pause,
+    Quit
+}

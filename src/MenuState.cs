@@ -1,0 +1,11 @@
+public enum MenuState
+{
+    MainMenu,
+    FortuneWheelScreen,
+    DifficultySelection,
+    InGame,
+    Pause,
+    ScoreScreen,
+    Options,
+    AchievementScreen
+}
