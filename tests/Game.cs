@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using UnityEngine;
+using Xunit;
+
+// The scripts keep static singletons: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game as the host does, with the host's own scene, in a fresh data folder, and drives it with the host's commands.
+public sealed class Game : IDisposable
+{
+    readonly StringWriter _output = new StringWriter();
+    readonly TextWriter _console = Console.Out;
+
+    public string DataPath { get; }
+    public string Screen { get; private set; }
+
+    // What the stand-ins printed: URLs opened, scores and achievements reported, quits.
+    public string Output { get { return _output.ToString(); } }
+
+    public Game(object savedPrefs = null)
+    {
+        DataPath = Path.Combine(Path.GetTempPath(), "viking-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(DataPath);
+        if (savedPrefs != null) File.WriteAllText(Path.Combine(DataPath, "PlayerPrefs.json"), JsonSerializer.Serialize(savedPrefs));
+        Console.SetOut(_output);
+        Restart();
+    }
+
+    public void Restart()
+    {
+        GameScene.Build(DataPath);
+        Runtime.Frame();
+        Screen = Commands.Screen();
+    }
+
+    public string Do(params string[] commands)
+    {
+        foreach (var command in commands) Screen = Commands.Run(command);
+        return Screen;
+    }
+
+    // Runs frame by frame until the condition holds, failing after the given game time.
+    public void WaitUntil(Func<bool> condition, float seconds, Action eachFrame = null)
+    {
+        for (int i = 0; i < Runtime.FramesFor(seconds); i++)
+        {
+            if (condition()) return;
+            eachFrame?.Invoke();
+            Runtime.Frame();
+        }
+        Assert.True(condition(), "did not happen within " + seconds + " s");
+    }
+
+    public static T Active<T>(string name) where T : Component
+    {
+        return Runtime.All<T>().FirstOrDefault(c => c.name == name && c.gameObject.activeInHierarchy);
+    }
+
+    public void Dispose()
+    {
+        Assert.Empty(Runtime.Errors);
+        Runtime.Clear();
+        Console.SetOut(_console);
+        Directory.Delete(DataPath, true);
+    }
+}
