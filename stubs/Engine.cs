@@ -12,12 +12,14 @@ namespace UnityEngine
     {
         static readonly List<GameObject> _objects = new List<GameObject>();
         static readonly List<Component> _components = new List<Component>();
+        static readonly Dictionary<Type, List<Component>> _byType = new Dictionary<Type, List<Component>>();
         static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         static readonly List<Object> _toDestroy = new List<Object>();
         static readonly Dictionary<(Type, string), MethodInfo> _methods = new Dictionary<(Type, string), MethodInfo>();
         static long _seq;
 
         internal static bool Loading;
+        internal static int Version;
         internal static int FrameCount;
         internal static readonly List<string> Errors = new List<string>();
 
@@ -26,19 +28,29 @@ namespace UnityEngine
         internal static void Added(Component component)
         {
             component._seq = ++_seq;
+            Version++;
             _components.Add(component);
+            foreach (var list in _byType) if (list.Key.IsInstanceOfType(component)) list.Value.Add(component);
+        }
+
+        // The components of one type, kept in the order they were added.
+        static List<Component> OfType(Type type)
+        {
+            if (!_byType.TryGetValue(type, out var list))
+                _byType[type] = list = _components.Where(type.IsInstanceOfType).ToList();
+            return list;
         }
 
         internal static IEnumerable<GameObject> Objects() { return _objects.Where(o => !o._destroyed).ToList(); }
 
         internal static IEnumerable<T> All<T>() where T : Component
         {
-            return _components.OfType<T>().Where(c => !c._destroyed).ToList();
+            return OfType(typeof(T)).Where(c => !c._destroyed).Cast<T>().ToList();
         }
 
         internal static List<Component> ActiveComponents(Type type)
         {
-            return _components.Where(c => !c._destroyed && type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy).ToList();
+            return OfType(type).Where(c => !c._destroyed && c.gameObject.activeInHierarchy).ToList();
         }
 
         static MethodInfo Method(Type type, string message)
@@ -255,8 +267,10 @@ namespace UnityEngine
                     _coroutines.RemoveAll(c => c._owner == behaviour);
                 }
                 component._destroyed = true;
+                Version++;
                 component.gameObject._components.Remove(component);
                 _components.Remove(component);
+                foreach (var list in _byType.Values) list.Remove(component);
             }
             else obj._destroyed = true;
         }
@@ -266,6 +280,7 @@ namespace UnityEngine
             foreach (var go in _objects.Where(o => o.transform._parent == null).ToList()) DestroyNow(go);
             _objects.Clear();
             _components.Clear();
+            _byType.Clear();
             _coroutines.Clear();
             _toDestroy.Clear();
             Errors.Clear();

@@ -80,6 +80,22 @@ namespace UnityEngine
 
         protected Vector3 Center { get { return transform.TransformPoint(offset); } }
 
+        // The body and the trigger receivers, found again only when the scene's components or parents change.
+        int _cachedAt = -1;
+        Rigidbody2D _body;
+        List<MonoBehaviour> _receivers;
+
+        internal (Rigidbody2D, List<MonoBehaviour>) Attached()
+        {
+            if (_cachedAt != Engine.Version)
+            {
+                _cachedAt = Engine.Version;
+                _body = attachedRigidbody;
+                _receivers = Physics2D.Receivers(this);
+            }
+            return (_body, _receivers);
+        }
+
         internal abstract float? Raycast(Vector2 origin, Vector2 direction);
     }
 
@@ -179,7 +195,9 @@ namespace UnityEngine
 
         class Shape
         {
-            public Bounds Bounds;
+            public Collider2D Collider;
+            public Vector2 Center;
+            public float MinX, MaxX, MinY, MaxY;
             public float Radius;
             public Rigidbody2D Body;
             public List<MonoBehaviour> Receivers;
@@ -187,21 +205,20 @@ namespace UnityEngine
 
         static bool Overlap(Shape a, Shape b)
         {
-            if (!a.Bounds.Intersects(b.Bounds)) return false;
-            if (a.Radius > 0f && b.Radius > 0f) return Vector2.Distance(a.Bounds.center, b.Bounds.center) <= a.Radius + b.Radius;
+            if (a.MinX > b.MaxX || a.MaxX < b.MinX || a.MinY > b.MaxY || a.MaxY < b.MinY) return false;
+            if (a.Radius > 0f && b.Radius > 0f) return Vector2.Distance(a.Center, b.Center) <= a.Radius + b.Radius;
             if (a.Radius > 0f || b.Radius > 0f)
             {
                 var circle = a.Radius > 0f ? a : b;
-                var box = (circle == a ? b : a).Bounds;
-                var c = circle.Bounds.center;
-                var nearest = new Vector2(Mathf.Clamp(c.x, box.min.x, box.max.x), Mathf.Clamp(c.y, box.min.y, box.max.y));
-                return Vector2.Distance(nearest, c) <= circle.Radius;
+                var box = circle == a ? b : a;
+                var nearest = new Vector2(Mathf.Clamp(circle.Center.x, box.MinX, box.MaxX), Mathf.Clamp(circle.Center.y, box.MinY, box.MaxY));
+                return Vector2.Distance(nearest, circle.Center) <= circle.Radius;
             }
             return true;
         }
 
         // The objects a collider's trigger messages go to: its own and that of the body it belongs to.
-        static List<MonoBehaviour> Receivers(Collider2D collider)
+        internal static List<MonoBehaviour> Receivers(Collider2D collider)
         {
             var objects = new List<GameObject> { collider.gameObject };
             var body = collider.attachedRigidbody;
@@ -215,34 +232,37 @@ namespace UnityEngine
         {
             foreach (var body in Engine.All<Rigidbody2D>().Where(b => b.gameObject.activeInHierarchy)) body.Step(dt);
 
-            var colliders = Engine.All<Collider2D>().Where(c => c.isActiveAndEnabled).ToList();
-            var shapes = colliders.ToDictionary(c => c, c => new Shape
+            var shapes = Engine.All<Collider2D>().Where(c => c.isActiveAndEnabled).Select(c =>
             {
-                Bounds = c.bounds,
-                Radius = c is CircleCollider2D circle ? circle.WorldRadius : 0f,
-                Body = c.attachedRigidbody,
-                Receivers = Receivers(c)
-            });
-            var touching = new HashSet<(Collider2D, Collider2D)>();
-            var began = new List<(Collider2D, Collider2D)>();
-            foreach (var a in colliders.Where(c => shapes[c].Receivers.Count > 0))
-            {
-                var shapeA = shapes[a];
-                foreach (var b in colliders)
+                var bounds = c.bounds;
+                var (body, receivers) = c.Attached();
+                return new Shape
                 {
-                    var shapeB = shapes[b];
-                    if (a == b || (shapeA.Body != null && shapeA.Body == shapeB.Body)) continue;
-                    var pair = a._seq < b._seq ? (a, b) : (b, a);
-                    if (touching.Contains(pair) || !Overlap(shapeA, shapeB)) continue;
-                    touching.Add(pair);
-                    if (!_touching.Contains(pair)) began.Add(pair);
+                    Collider = c,
+                    Center = bounds.center,
+                    MinX = bounds.min.x, MaxX = bounds.max.x, MinY = bounds.min.y, MaxY = bounds.max.y,
+                    Radius = c is CircleCollider2D circle ? circle.WorldRadius : 0f,
+                    Body = body,
+                    Receivers = receivers
+                };
+            }).ToArray();
+            var touching = new HashSet<(Collider2D, Collider2D)>();
+            var began = new List<(Shape, Shape)>();
+            foreach (var a in shapes.Where(s => s.Receivers.Count > 0))
+            {
+                foreach (var b in shapes)
+                {
+                    if (a == b || (!(a.Body is null) && ReferenceEquals(a.Body, b.Body)) || !Overlap(a, b)) continue;
+                    var pair = a.Collider._seq < b.Collider._seq ? (a.Collider, b.Collider) : (b.Collider, a.Collider);
+                    if (!touching.Add(pair)) continue;
+                    if (!_touching.Contains(pair)) began.Add((a, b));
                 }
             }
             _touching = touching;
             foreach (var (a, b) in began)
             {
-                foreach (var receiver in shapes[a].Receivers) Engine.Send(receiver, "OnTriggerEnter2D", b);
-                foreach (var receiver in shapes[b].Receivers) Engine.Send(receiver, "OnTriggerEnter2D", a);
+                foreach (var receiver in a.Receivers) Engine.Send(receiver, "OnTriggerEnter2D", b.Collider);
+                foreach (var receiver in b.Receivers) Engine.Send(receiver, "OnTriggerEnter2D", a.Collider);
             }
         }
     }

@@ -32,6 +32,7 @@ namespace UnityEngine
             Vector3 worldPosition = position, worldScale = lossyScale;
             float worldAngle = Angle;
             bool wasActive = gameObject.activeInHierarchy;
+            Engine.Version++;
             if (_parent != null) _parent._children.Remove(this);
             _parent = newParent;
             if (newParent != null) newParent._children.Add(this);

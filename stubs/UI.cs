@@ -42,7 +42,9 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
-        public string text { get; set; } = "";
+        string _text = "";
+
+        public string text { get { return _text; } set { _text = value ?? ""; } }
     }
 
     public class Image : Graphic
