@@ -37,6 +37,15 @@ public class PauseMenuScript : MonoBehaviour
         _pauseMenu.SetActive(false);
     }
 
+    void Update()
+    {
+        // a run that ends or goes on from the pause takes the menu away
+        if (GameManager.Instance.CurrentState != GameState.Pause)
+        {
+            CancelPause();
+        }
+    }
+
     public void InitPauseMenu()
     {
         _pauseMenu.SetActive(true);
