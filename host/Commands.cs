@@ -64,22 +64,30 @@ public static class Commands
 
     static string Format(Vector3 v) { return string.Format(Invariant, "({0:0.00}, {1:0.00})", v.x, v.y); }
 
+    static System.Collections.Generic.IEnumerable<SpriteRenderer> InView(Camera camera)
+    {
+        var view = new Bounds(camera.transform.position, new Vector3(camera.orthographicSize * camera.aspect * 2f, camera.orthographicSize * 2f, 1000f));
+        return Runtime.All<SpriteRenderer>().Where(r => r.gameObject.activeInHierarchy && r.sprite != null && r.bounds.Intersects(view));
+    }
+
     // The open panel, the active texts, images and buttons, and the sprites in the game camera's view.
     public static string Screen()
     {
         var text = new StringBuilder();
-        text.AppendFormat(Invariant, "[{0:0.00}s] menu: {1}, state: {2}\n", UnityEngine.Time.time,
-            UIManager.Instance.CurrentMenuState, GameManager.Instance.CurrentState);
+        text.AppendFormat(Invariant, "[{0:0.00}s] menu: {1}, state: {2}, camera at {3} size {4:0.00}\n", UnityEngine.Time.time,
+            UIManager.Instance.CurrentMenuState, GameManager.Instance.CurrentState, Format(Camera.main.transform.position), Camera.main.orthographicSize);
         foreach (var label in Runtime.All<Text>().Where(t => t.IsActive()))
             text.AppendLine("  text " + PathOf(label.transform) + ": " + label.text.Replace("\n", " | "));
         foreach (var image in Runtime.All<Image>().Where(i => i.IsActive() && i.sprite != null))
             text.AppendLine("  image " + PathOf(image.transform) + ": " + image.sprite.name
-                + (image.fillAmount < 1f ? string.Format(Invariant, " fill {0:0.00}", image.fillAmount) : ""));
+                + (image.fillAmount < 1f ? string.Format(Invariant, " fill {0:0.00}", image.fillAmount) : "")
+                + (image.transform.eulerAngles.z != 0f ? string.Format(Invariant, " turned {0:0}°", image.transform.eulerAngles.z) : ""));
         var buttons = Runtime.All<Button>().Where(b => b.isActiveAndEnabled).Select(b => b.name).ToList();
         text.AppendLine("  buttons: " + string.Join(", ", buttons));
-        var camera = Camera.main;
-        var view = new Bounds(camera.transform.position, new Vector3(camera.orthographicSize * camera.aspect * 2f, camera.orthographicSize * 2f, 1000f));
-        foreach (var sprite in Runtime.All<SpriteRenderer>().Where(r => r.gameObject.activeInHierarchy && r.sprite != null && r.bounds.Intersects(view)))
+        var background = InView(GameObject.Find("ParallaxCamera").GetComponent<Camera>())
+            .OrderBy(r => r.transform.parent.name).Select(r => r.sprite.name).Distinct();
+        text.AppendLine("  background: " + string.Join(", ", background));
+        foreach (var sprite in InView(Camera.main))
             text.AppendLine("  sprite " + sprite.name + " (" + sprite.sprite.name + ") at " + Format(sprite.transform.position)
                 + " scale " + Format(sprite.transform.lossyScale));
         return text.ToString();

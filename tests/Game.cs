@@ -55,6 +55,21 @@ public sealed class Game : IDisposable
         Assert.True(condition(), "did not happen within " + seconds + " s");
     }
 
+    // One frame of flying toward a height: the finger holds the fly half of the screen while the viking is below it.
+    public void FlyToward(float y, bool inverted = false)
+    {
+        var player = PlayerControls.Instance;
+        bool below = player.transform.position.y + player._playerRigidBody.velocity.y * 0.12f < y;
+        Do(below ? (inverted ? "touch 1500 540" : "touch 300 540") : "wait 0.02");
+    }
+
+    // Starts a run: through the wheel screen to a difficulty, then the tap that sets the viking off.
+    public string StartRun(string difficultyButton)
+    {
+        Do("click PlayBtn", "click PlayBtnFW", "click " + difficultyButton);
+        return Do("touch 300 540");
+    }
+
     public static T Active<T>(string name) where T : Component
     {
         return Runtime.All<T>().FirstOrDefault(c => c.name == name && c.gameObject.activeInHierarchy);
