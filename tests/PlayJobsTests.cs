@@ -1,0 +1,156 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs 6-9: playing, berserk, the cloud phase and the pause.
+public class PlayJobsTests
+{
+    static Transform NextMushroom()
+    {
+        return Runtime.All<Mushroom>().Where(m => m.gameObject.activeInHierarchy && m.transform.position.x > -6f)
+            .OrderBy(m => m.transform.position.x).Select(m => m.transform).FirstOrDefault();
+    }
+
+    [Fact]
+    public void TheVikingFliesThrowsScoresAndEatsMushroomsWhileThePlanetComes()
+    {
+        using (var game = new Game())
+        {
+            game.StartRun("EasyBtn");
+            var player = PlayerControls.Instance.transform;
+            Assert.True(GameManager.Instance.startplay);
+            float start = player.position.y;
+            game.Do("touch 300 540 0.4");
+            Assert.True(player.position.y > start + 1f);
+
+            var screen = game.Do("touch 1500 540");
+            Assert.Contains("sprite Projectile (Projectile)", screen);
+            Assert.Equal(8, GameManager.Instance.ProjectileCount);
+            Assert.Equal(1.4f, player.localScale.x, 3);
+
+            game.WaitUntil(() => GameMgrPasser.instance._mushroomAmountTotal == 1, 40f,
+                () => game.FlyToward(NextMushroom() != null ? NextMushroom().position.y : 0f));
+            Assert.True(GameManager.Instance.ProjectileCount >= 9);
+            Assert.True(player.localScale.x > 1.4f);
+            Assert.True(GameManager.Instance.GameSpeed > 2f);
+            Assert.True(GameManager.Instance.PlayerHighScore >= 1);
+
+            // resting at the bottom of the screen, out of the planet's way
+            game.WaitUntil(() => AsteroidSccript.Instance.isActiveAndEnabled && AsteroidSccript.Instance.transform.position.x < 9f, 40f);
+            Assert.True(AsteroidSccript.Instance._planetSound.isPlaying);
+            Assert.True(CameraShake.instance._shake || GameManager.Instance._asteroidPhaseNmb == 1);
+            Assert.Equal(GameState.Gameplay, GameManager.Instance.CurrentState);
+            Assert.Contains("text Menus/InGame/PlayerScore: " + GameManager.Instance.PlayerHighScore.ToString("0"), game.Do("wait 0.02"));
+        }
+    }
+
+    [Fact]
+    public void PowerupsThrowThreeSpreadingHammersOrOnePenetrator()
+    {
+        using (var game = new Game(new { FortuneInt = 60, BoostAmount = 1 }))
+        {
+            game.StartRun("EasyBtn");
+            var screen = game.Do("touch 1500 540");
+            Assert.Equal(3, screen.Split('\n').Count(l => l.Contains("sprite HammerSpread")));
+            Assert.Equal(8, GameManager.Instance.ProjectileCount);
+        }
+        using (var game = new Game(new { FortuneInt = 10, BoostAmount = 1 }))
+        {
+            game.StartRun("EasyBtn");
+            var screen = game.Do("touch 1500 540");
+            Assert.Single(screen.Split('\n'), l => l.Contains("sprite HammerPene"));
+        }
+    }
+
+    [Fact]
+    public void InvertedControlsSwapTheHalves()
+    {
+        using (var game = new Game(new { InvertedControls = 1 }))
+        {
+            game.Do("click PlayBtn", "click PlayBtnFW", "click EasyBtn", "touch 1500 540");
+            var player = PlayerControls.Instance.transform;
+            float start = player.position.y;
+            game.Do("touch 1500 540 0.4");
+            Assert.True(player.position.y > start + 1f);
+            Assert.Equal(9, GameManager.Instance.ProjectileCount);
+
+            Assert.Contains("sprite Projectile", game.Do("touch 300 540"));
+            Assert.Equal(8, GameManager.Instance.ProjectileCount);
+        }
+    }
+
+    [Fact]
+    public void MoreThanTwentyProjectilesGoBerserkForItsTimeThenBackToThree()
+    {
+        using (var game = new Game())
+        {
+            game.StartRun("UltraBtn");
+            game.WaitUntil(() => GameManager.Instance.CurrentCharacterMode == CharacterMode.Berserk, 80f);
+            Assert.True(PlayerControls.Instance._vomitGO.activeSelf);
+            Assert.True(CameraShake.instance._shake);
+            Assert.Equal(5f, PlayerControls.Instance._maxVelocity);
+            Assert.Equal(1, GameManager.Instance._berserkAmount);
+
+            float began = Time.time;
+            game.WaitUntil(() => GameManager.Instance.CurrentCharacterMode == CharacterMode.Small, 20f);
+            Assert.Equal(12f, Time.time - began, 0);
+            Assert.Equal(3, GameManager.Instance.ProjectileCount);
+            Assert.Equal(1f, PlayerControls.Instance.transform.localScale.x);
+            Assert.False(PlayerControls.Instance._vomitGO.activeSelf);
+            Assert.Equal(15f, PlayerControls.Instance._maxVelocity);
+
+            // the run's clock has passed its first minute
+            Assert.Contains("GameTime: 0:1", game.Do("wait 0.02"));
+        }
+    }
+
+    [Fact]
+    public void PassingTheCloudScoreBringsTheCloudNewBackgroundsZoomAndMoreLanesAndEndsThePowerups()
+    {
+        using (var game = new Game(new { FortuneInt = 60, BoostAmount = 1 }))
+        {
+            GameManager.Instance._startOnCloud = true;
+            game.StartRun("EasyBtn");
+            Assert.True(GameManager.Instance.spreadingProjectiles);
+            game.WaitUntil(() => GameManager.Instance._onCloud, 1f);
+            Assert.Contains("sprite TransitionCloud", game.Do("wait 0.02"));
+
+            game.WaitUntil(() => !GameManager.Instance._onCloud, 30f);
+            Assert.Contains("background: tausta2, fog2, 2fog2", game.Do("wait 1.1"));
+            Assert.Equal(6f, Camera.main.orthographicSize, 1);
+            Assert.Equal(6, TelvalioSpawner.Instance.numberOfLanes);
+            Assert.Equal(6, TelvalioSpawner.Instance.spawnLocations.Count);
+            Assert.False(GameManager.Instance.spreadingProjectiles);
+            Assert.Equal(Parallax.Instance.scoresForCloud[1], GameManager.Instance.CurrentMaxSore);
+        }
+    }
+
+    [Fact]
+    public void PauseStopsTheGameAndResumesAndTheBackgroundPausesToo()
+    {
+        using (var game = new Game())
+        {
+            game.StartRun("EasyBtn");
+            var screen = game.Do("click PauseBtn");
+            Assert.Contains("state: Pause", screen);
+            Assert.Contains("image Menus/InGame/PauseBtn: button-ingame-play", screen);
+            Assert.Contains("QuitBtn", screen);
+            var position = PlayerControls.Instance.transform.position;
+            double score = GameManager.Instance.PlayerHighScore;
+            game.Do("wait 1");
+            Assert.Equal(position, PlayerControls.Instance.transform.position);
+            Assert.Equal(score, GameManager.Instance.PlayerHighScore);
+
+            Assert.Contains("IGInversionText: Inverted", game.Do("click IGInvertControlsBtn"));
+            Assert.Equal(1, PlayerControls.Instance._invertedControls);
+
+            screen = game.Do("click PauseBtn");
+            Assert.Contains("state: Gameplay", screen);
+            Assert.Contains("image Menus/InGame/PauseBtn: button-ingame-pause", screen);
+            Assert.DoesNotContain("QuitBtn", screen);
+
+            Assert.Contains("state: Pause", game.Do("background on"));
+            Assert.Contains("image Menus/InGame/PauseBtn: button-ingame-play", game.Do("background off"));
+        }
+    }
+}
