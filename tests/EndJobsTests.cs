@@ -6,12 +6,6 @@ using Xunit;
 // Jobs 10, 11 and 13: the end of a run and its score, the achievements and the offer.
 public class EndJobsTests
 {
-    static Transform NextMushroom()
-    {
-        return Runtime.All<Mushroom>().Where(m => m.gameObject.activeInHierarchy && m.transform.position.x > -6f)
-            .OrderBy(m => m.transform.position.x).Select(m => m.transform).FirstOrDefault();
-    }
-
     [Fact]
     public void ThePlanetEndsTheRunOnTheScoreScreenWithTheScoreKeptReportedAndListed()
     {
@@ -67,7 +61,7 @@ public class EndJobsTests
             game.StartRun("EasyBtn");
             var achievements = AllAchievements.Instance._achievements;
             game.WaitUntil(() => achievements[1]._unlockValue == 1, 60f,
-                () => game.FlyToward(NextMushroom() != null ? NextMushroom().position.y : -4f));
+                () => game.FlyToward(Game.NextMushroomHeight(-4f)));
             game.Do("wait 0.02");
             Assert.Contains("Social: achievement YOUR_ACHIEVEMENT_ID_01 at 100%", game.Output);
 

@@ -70,6 +70,14 @@ public sealed class Game : IDisposable
         return Do("touch 300 540");
     }
 
+    // The height of the next mushroom coming at the viking, or the given one where none is.
+    public static float NextMushroomHeight(float otherwise)
+    {
+        var next = Runtime.All<Mushroom>().Where(m => m.gameObject.activeInHierarchy && m.transform.position.x > -6f)
+            .OrderBy(m => m.transform.position.x).FirstOrDefault();
+        return next != null ? next.transform.position.y : otherwise;
+    }
+
     public static T Active<T>(string name) where T : Component
     {
         return Runtime.All<T>().FirstOrDefault(c => c.name == name && c.gameObject.activeInHierarchy);

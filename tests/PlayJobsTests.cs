@@ -5,12 +5,6 @@ using Xunit;
 // Jobs 6-9: playing, berserk, the cloud phase and the pause.
 public class PlayJobsTests
 {
-    static Transform NextMushroom()
-    {
-        return Runtime.All<Mushroom>().Where(m => m.gameObject.activeInHierarchy && m.transform.position.x > -6f)
-            .OrderBy(m => m.transform.position.x).Select(m => m.transform).FirstOrDefault();
-    }
-
     [Fact]
     public void TheVikingFliesThrowsScoresAndEatsMushroomsWhileThePlanetComes()
     {
@@ -29,7 +23,7 @@ public class PlayJobsTests
             Assert.Equal(1.4f, player.localScale.x, 3);
 
             game.WaitUntil(() => GameMgrPasser.instance._mushroomAmountTotal == 1, 40f,
-                () => game.FlyToward(NextMushroom() != null ? NextMushroom().position.y : 0f));
+                () => game.FlyToward(Game.NextMushroomHeight(0f)));
             Assert.True(GameManager.Instance.ProjectileCount >= 9);
             Assert.True(player.localScale.x > 1.4f);
             Assert.True(GameManager.Instance.GameSpeed > 2f);
