@@ -72,7 +72,6 @@ namespace UnityEngine
 
     public abstract class Collider2D : Behaviour
     {
-        public bool isTrigger { get; set; } = true;
         public Vector2 offset { get; set; }
         public abstract Bounds bounds { get; }
 
@@ -101,7 +100,7 @@ namespace UnityEngine
 
     public sealed class BoxCollider2D : Collider2D
     {
-        public Vector2 size { get; set; } = Vector2.one;
+        public Vector2 size { get; set; } = new Vector2(1f, 1f);
 
         public override Bounds bounds
         {

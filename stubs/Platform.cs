@@ -33,7 +33,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
@@ -58,9 +57,8 @@ namespace UnityEngine
 
         internal static void BeginFrame()
         {
-            _touches = _held.Where(h => h.Position.HasValue).Select((h, i) => new Touch
+            _touches = _held.Where(h => h.Position.HasValue).Select(h => new Touch
             {
-                fingerId = i,
                 position = h.Position.Value,
                 phase = h.FramesDone == 0 ? TouchPhase.Began : TouchPhase.Stationary
             }).ToArray();
@@ -183,7 +181,7 @@ namespace UnityEngine
         static IEnumerable<FieldInfo> Fields(Type type)
         {
             return type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.Attributes.HasFlag(FieldAttributes.NotSerialized));
+                .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)));
         }
 
         static JsonNode Write(object value, Type type)

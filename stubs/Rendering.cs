@@ -59,14 +59,12 @@ namespace UnityEngine
         readonly Dictionary<string, int> _integers = new Dictionary<string, int>();
 
         public void SetInteger(string name, int value) { _integers[name] = value; }
-        public int GetInteger(string name) { return _integers.TryGetValue(name, out var v) ? v : 0; }
     }
 
     public sealed class AudioClip : Object { }
 
     public sealed class AudioSource : Behaviour
     {
-        public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool isPlaying { get; private set; }

@@ -12,16 +12,12 @@ namespace UnityEngine.SocialPlatforms
     public interface ILocalUser
     {
         bool authenticated { get; }
-        string userName { get; }
         void Authenticate(Action<bool> callback);
     }
 
     public interface IScore
     {
-        string leaderboardID { get; }
         long value { get; }
-        string userID { get; }
-        int rank { get; }
     }
 }
 
@@ -44,10 +40,7 @@ namespace UnityEngine
 
         sealed class Score : IScore
         {
-            public string leaderboardID { get; set; }
             public long value { get; set; }
-            public string userID { get; set; }
-            public int rank { get; set; }
         }
 
         static LocalUser _user = new LocalUser();
@@ -82,7 +75,7 @@ namespace UnityEngine
         public static void LoadScores(string leaderboardID, Action<IScore[]> callback)
         {
             var scores = _scores.TryGetValue(leaderboardID, out var best)
-                ? new IScore[] { new Score { leaderboardID = leaderboardID, value = best, userID = _user.userName, rank = 1 } }
+                ? new IScore[] { new Score { value = best } }
                 : new IScore[0];
             callback?.Invoke(scores);
         }

@@ -46,10 +46,6 @@ namespace UnityEngine
             if (wasActive != gameObject.activeInHierarchy) Engine.ActivationChanged(gameObject, !wasActive);
         }
 
-        public int childCount { get { return _children.Count; } }
-
-        public Transform GetChild(int index) { return _children[index]; }
-
         public IEnumerator GetEnumerator() { return new List<Transform>(_children).GetEnumerator(); }
 
         public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
@@ -90,14 +86,14 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 TransformPoint(Vector3 point)
+        internal Vector3 TransformPoint(Vector3 point)
         {
             var scaled = new Vector3(point.x * _localScale.x, point.y * _localScale.y, point.z * _localScale.z);
             var local = _localPosition + Quaternion.Euler(0, 0, _localAngle) * scaled;
             return _parent == null ? local : _parent.TransformPoint(local);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 point)
+        internal Vector3 InverseTransformPoint(Vector3 point)
         {
             var local = _parent == null ? point : _parent.InverseTransformPoint(point);
             var unrotated = Quaternion.Euler(0, 0, -_localAngle) * (local - _localPosition);

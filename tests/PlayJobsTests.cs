@@ -13,6 +13,9 @@ public class PlayJobsTests
             game.StartRun("EasyBtn");
             var player = PlayerControls.Instance.transform;
             Assert.True(GameManager.Instance.startplay);
+            // the first run starts below the first cloud score, in the normal phase
+            Assert.Equal(2500, GameManager.Instance.CurrentMaxSore);
+            Assert.False(GameManager.Instance._onCloud);
             float start = player.position.y;
             game.Do("touch 300 540 0.4");
             Assert.True(player.position.y > start + 1f);
