@@ -82,6 +82,8 @@ public static class Commands
             text.AppendLine("  image " + PathOf(image.transform) + ": " + image.sprite.name
                 + (image.fillAmount < 1f ? string.Format(Invariant, " fill {0:0.00}", image.fillAmount) : "")
                 + (image.transform.eulerAngles.z != 0f ? string.Format(Invariant, " turned {0:0}°", image.transform.eulerAngles.z) : ""));
+        foreach (var slider in Runtime.All<Slider>().Where(s => s.IsActive()))
+            text.AppendLine(string.Format(Invariant, "  slider {0}: {1:0.00}", PathOf(slider.transform), slider.value));
         var buttons = Runtime.All<Button>().Where(b => b.isActiveAndEnabled).Select(b => b.name).ToList();
         text.AppendLine("  buttons: " + string.Join(", ", buttons));
         var background = InView(GameObject.Find("ParallaxCamera").GetComponent<Camera>())
