@@ -293,15 +293,12 @@ namespace UnityEngine
         {
             var root = original is GameObject g ? g : ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-            bool loading = Loading;
-            Loading = true;
             var copy = CopyTree(root, map);
             copy.name = root.name + "(Clone)";
             foreach (var component in map.Values.OfType<Component>()) Remap(component, map);
             copy.transform.position = root.transform.position;
             copy.transform.rotation = root.transform.rotation;
             copy.transform.localScale = root.transform.lossyScale;
-            Loading = loading;
             if (copy.activeSelf) ActivationChanged(copy, true);
             return map[original];
         }
