@@ -97,7 +97,8 @@ public class MenuJobsTests
         {
             using (var game = new Game())
             {
-                var screen = game.Do("click PlayBtn", "click PlayBtnFW", "click " + button);
+                Assert.Contains("menu: FortuneWheelScreen", game.Do("click PlayBtn", "click PlayBtnFW", "click DifFortuneBtn"));
+                var screen = game.Do("click PlayBtnFW", "click " + button);
                 Assert.Contains("menu: InGame, state: Gameplay", screen);
                 Assert.Contains("background: " + background, screen);
                 Assert.Equal(projectiles, GameManager.Instance.ProjectileCount);
