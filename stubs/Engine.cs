@@ -375,8 +375,7 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            int frames = Math.Max(1, (int)Math.Round(seconds / FrameTime));
-            for (int i = 0; i < frames; i++) Engine.Frame();
+            for (int i = 0; i < FramesFor(seconds); i++) Engine.Frame();
         }
 
         public static void Touch(Vector2 position, float seconds) { Input.Hold(position, null, FramesFor(seconds)); }
