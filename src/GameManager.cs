@@ -161,6 +161,7 @@ public class GameManager : PersistentSingleton<GameManager>
                 _gamePlay.gameObject.SetActive(true);
                 break;
             case GameState.GameOver:
+                Time.timeScale = 1.0f;
                 _gamePlay.gameObject.SetActive(false);
                 SetLocalScore();
                 PersistentSingleton<UIManager>.Instance.SetMenuState(MenuState.ScoreScreen);

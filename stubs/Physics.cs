@@ -16,7 +16,6 @@ namespace UnityEngine
 
         public float aspect { get { return (float)Screen.width / Screen.height; } }
         public int pixelHeight { get { return Screen.height; } }
-        public int pixelWidth { get { return Screen.width; } }
 
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
@@ -35,12 +34,12 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             var v = WorldToViewportPoint(position);
-            return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
+            return new Vector3(v.x * Screen.width, v.y * pixelHeight, v.z);
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            return ViewportToWorldPoint(new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z));
+            return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / pixelHeight, position.z));
         }
     }
 
@@ -53,18 +52,18 @@ namespace UnityEngine
         public Vector2 velocity { get; set; }
         public float gravityScale { get; set; } = 1f;
         public bool isKinematic { get; set; }
-        public float mass { get; set; } = 1f;
 
+        // Every body has Unity's default mass of 1.
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
-            if (mode == ForceMode2D.Impulse) velocity += force / mass;
+            if (mode == ForceMode2D.Impulse) velocity += force;
             else _force += force;
         }
 
         // A kinematic body keeps moving at its velocity; a dynamic one falls and takes its forces too.
         internal void Step(float dt)
         {
-            if (!isKinematic) velocity += (Physics2D.gravity * gravityScale + _force / mass) * dt;
+            if (!isKinematic) velocity += (Physics2D.gravity * gravityScale + _force) * dt;
             _force = Vector2.zero;
             transform.position += (Vector3)(velocity * dt);
         }
@@ -72,12 +71,11 @@ namespace UnityEngine
 
     public abstract class Collider2D : Behaviour
     {
-        public Vector2 offset { get; set; }
         public abstract Bounds bounds { get; }
 
-        public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
+        internal Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
 
-        protected Vector3 Center { get { return transform.TransformPoint(offset); } }
+        internal Vector3 Center { get { return transform.position; } }
 
         // The body and the trigger receivers, found again only when the scene's components or parents change.
         int _cachedAt = -1;
@@ -164,7 +162,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public float distance { get; internal set; }
 
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
@@ -173,7 +170,7 @@ namespace UnityEngine
     {
         static HashSet<(Collider2D, Collider2D)> _touching = new HashSet<(Collider2D, Collider2D)>();
 
-        public static Vector2 gravity { get { return new Vector2(0f, -9.81f); } }
+        internal static Vector2 gravity { get { return new Vector2(0f, -9.81f); } }
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
         {
@@ -186,7 +183,6 @@ namespace UnityEngine
                 {
                     best = distance.Value;
                     hit.collider = collider;
-                    hit.distance = best;
                 }
             }
             return hit;

@@ -27,9 +27,9 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, E, F, P, Escape }
+    public enum KeyCode { E, F, P, Escape }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Stationary }
 
     public struct Touch
     {
@@ -170,7 +170,7 @@ namespace UnityEngine
 
         public static T FromJson<T>(string json) { return (T)Read(Parse(json), typeof(T), null); }
 
-        public static void FromJsonOverwrite(string json, object objectToOverwrite) { Read(Parse(json), objectToOverwrite.GetType(), objectToOverwrite); }
+        internal static void FromJsonOverwrite(string json, object objectToOverwrite) { Read(Parse(json), objectToOverwrite.GetType(), objectToOverwrite); }
 
         static JsonNode Parse(string json)
         {

@@ -6,14 +6,13 @@ namespace UnityEngine
 {
     public sealed class Material : Object
     {
-        public Color color { get; set; } = Color.white;
+        public Color color { get; set; } = new Color { a = 1f };
     }
 
     public class Renderer : Component
     {
         Material _material;
 
-        public bool enabled { get; set; } = true;
         public Material material { get { return _material ?? (_material = new Material()); } set { _material = value; } }
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
@@ -21,7 +20,6 @@ namespace UnityEngine
     public sealed class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
 
         public override Bounds bounds
         {
@@ -48,10 +46,7 @@ namespace UnityEngine
 
     public sealed class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
     }
 
     public sealed class Animator : Behaviour

@@ -85,19 +85,13 @@ namespace UnityEngine
             Console.WriteLine("Social: achievements: " + (_achievements.Count == 0 ? "none reported"
                 : string.Join(", ", _achievements.Select(a => a.Key + " " + a.Value.ToString(CultureInfo.InvariantCulture) + "%"))));
         }
-
-        public static void ShowLeaderboardUI()
-        {
-            Console.WriteLine("Social: leaderboards: " + (_scores.Count == 0 ? "none reported"
-                : string.Join(", ", _scores.Select(s => s.Key + " " + s.Value))));
-        }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
     // The scripts import this namespace; this game has one scene and loads no other.
-    public static class SceneManager { }
+    static class SceneManager { }
 }
 
 namespace GooglePlayGames
@@ -115,7 +109,7 @@ namespace GooglePlayGames
 namespace GooglePlayGames.BasicApi
 {
     // The scripts import this namespace; they call nothing in it.
-    public enum CommonStatusCodes { Success }
+    enum CommonStatusCodes { }
 }
 
 namespace UnityEngine.Advertisements

@@ -24,31 +24,25 @@ namespace UnityEngine
         public Transform parent
         {
             get { return _parent; }
-            set { SetParent(value, true); }
-        }
-
-        public void SetParent(Transform newParent, bool worldPositionStays = true)
-        {
-            Vector3 worldPosition = position, worldScale = lossyScale;
-            float worldAngle = Angle;
-            bool wasActive = gameObject.activeInHierarchy;
-            Engine.Version++;
-            if (_parent != null) _parent._children.Remove(this);
-            _parent = newParent;
-            if (newParent != null) newParent._children.Add(this);
-            if (worldPositionStays)
+            // the world position, angle and scale stay
+            set
             {
+                Vector3 worldPosition = position, worldScale = lossyScale;
+                float worldAngle = Angle;
+                bool wasActive = gameObject.activeInHierarchy;
+                Engine.Version++;
+                if (_parent != null) _parent._children.Remove(this);
+                _parent = value;
+                if (value != null) value._children.Add(this);
                 position = worldPosition;
                 Angle = worldAngle;
-                var parentScale = newParent == null ? Vector3.one : newParent.lossyScale;
+                var parentScale = value == null ? Vector3.one : value.lossyScale;
                 _localScale = new Vector3(worldScale.x / parentScale.x, worldScale.y / parentScale.y, worldScale.z / parentScale.z);
+                if (wasActive != gameObject.activeInHierarchy) Engine.ActivationChanged(gameObject, !wasActive);
             }
-            if (wasActive != gameObject.activeInHierarchy) Engine.ActivationChanged(gameObject, !wasActive);
         }
 
         public IEnumerator GetEnumerator() { return new List<Transform>(_children).GetEnumerator(); }
-
-        public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
 
         public Vector3 position
         {

@@ -21,7 +21,7 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { _listeners.Add(call); }
-        public void Invoke(T0 arg0) { foreach (var call in _listeners.ToArray()) call(arg0); }
+        internal void Invoke(T0 arg0) { foreach (var call in _listeners.ToArray()) call(arg0); }
     }
 }
 
@@ -37,7 +37,6 @@ namespace UnityEngine.UI
 {
     public class Graphic : EventSystems.UIBehaviour
     {
-        public Color color { get; set; } = Color.white;
     }
 
     public class Text : Graphic

@@ -50,6 +50,8 @@ public class EndJobsTests
 
             game.Do("click HardBtn", "touch 300 540", "click PauseBtn", "click QuitBtn");
             Assert.Contains("menu: FortuneWheelScreen", game.Do("click ScoreFortuneBtn"));
+            // the game goes on after a run quit from the pause: the wheel turns and stops on a prize
+            Assert.Matches("PopUpText: You won", game.Do("click AdBtn", "click SpinBtn", "wait 8"));
         }
     }
 
@@ -60,6 +62,8 @@ public class EndJobsTests
         {
             game.StartRun("EasyBtn");
             var achievements = AllAchievements.Instance._achievements;
+            game.Do("wait 0.1");
+            Assert.Equal(0, achievements[1]._unlockValue);
             game.WaitUntil(() => achievements[1]._unlockValue == 1, 60f,
                 () => game.FlyToward(Game.NextMushroomHeight(-4f)));
             game.Do("wait 0.02");

@@ -63,6 +63,21 @@ public sealed class Game : IDisposable
         Do(below ? (inverted ? "touch 1500 540" : "touch 300 540") : "wait 0.02");
     }
 
+    // One frame of hunting: a hammer thrown when level with the nearest alien coming in, else flying toward it;
+    // a rest at the bottom while the planet passes.
+    public void HuntAliens()
+    {
+        var planet = AsteroidSccript.Instance;
+        var next = Runtime.All<Alien>().Where(a => a.gameObject.activeInHierarchy && a.transform.position.x > -3.5f && a.transform.position.x < 8.5f)
+            .OrderBy(a => a.transform.position.x).FirstOrDefault();
+        if (planet.isActiveAndEnabled && planet.transform.position.x > -10f && planet.transform.position.x < 12f)
+            Do("wait 0.02");
+        else if (next != null && Math.Abs(PlayerControls.Instance.transform.position.y - next.transform.position.y) < 0.5f)
+            Do("touch 1500 540");
+        else
+            FlyToward(next != null ? next.transform.position.y : 0f);
+    }
+
     // Starts a run: through the wheel screen to a difficulty, then the tap that sets the viking off.
     public string StartRun(string difficultyButton)
     {

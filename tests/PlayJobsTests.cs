@@ -27,15 +27,27 @@ public class PlayJobsTests
 
             game.WaitUntil(() => GameMgrPasser.instance._mushroomAmountTotal == 1, 40f,
                 () => game.FlyToward(Game.NextMushroomHeight(0f)));
-            Assert.True(GameManager.Instance.ProjectileCount >= 9);
+            Assert.Equal(9, GameManager.Instance.ProjectileCount);
             Assert.True(player.localScale.x > 1.4f);
             Assert.True(GameManager.Instance.GameSpeed > 2f);
             Assert.True(GameManager.Instance.PlayerHighScore >= 1);
 
-            // resting at the bottom of the screen, out of the planet's way
-            game.WaitUntil(() => AsteroidSccript.Instance.isActiveAndEnabled && AsteroidSccript.Instance.transform.position.x < 9f, 40f);
+            // the runes trailing to the next mushroom travel left with it
+            game.WaitUntil(() => Runtime.All<Rune>().Any(r => r.gameObject.activeInHierarchy && r.transform.position.x > 0f), 20f);
+            var rune = Runtime.All<Rune>().First(r => r.gameObject.activeInHierarchy && r.transform.position.x > 0f).transform;
+            float x = rune.position.x;
+            game.Do("wait 0.1");
+            Assert.True(rune.position.x < x - 0.1f);
+
+            // resting at the bottom of the screen, out of the planet's way; the camera shakes as it comes, then is back
+            var camera = CameraShake.instance.transform;
+            var place = camera.position;
+            game.WaitUntil(() => AsteroidSccript.Instance.isActiveAndEnabled, 40f);
             Assert.True(AsteroidSccript.Instance._planetSound.isPlaying);
-            Assert.True(CameraShake.instance._shake || GameManager.Instance._asteroidPhaseNmb == 1);
+            game.Do("wait 0.1");
+            Assert.NotEqual(place, camera.position);
+            game.Do("wait 1");
+            Assert.Equal(place, camera.position);
             Assert.Equal(GameState.Gameplay, GameManager.Instance.CurrentState);
             Assert.Contains("text Menus/InGame/PlayerScore: " + GameManager.Instance.PlayerHighScore.ToString("0"), game.Do("wait 0.02"));
         }
@@ -102,14 +114,36 @@ public class PlayJobsTests
     }
 
     [Fact]
+    public void AHammerThatMeetsAnAlienKillsItCountsTheKillAndRaisesTheMultiplier()
+    {
+        using (var game = new Game())
+        {
+            game.StartRun("EasyBtn");
+            var pool = PoolManager.SpawnPools["Enemies"];
+            (Alien, float)[] before = null;
+            game.WaitUntil(() => FortuneWheelNew.Instance._dm._killedEnemiesAmount == 1, 30f, () =>
+            {
+                before = Runtime.All<Alien>().Where(a => a.gameObject.activeSelf).Select(a => (a, a.transform.position.x)).ToArray();
+                game.HuntAliens();
+            });
+            Assert.Equal(1 + 8, GameManager.Instance.PlayerMultiplier);
+            // the alien hit is back in its pool, unless the spawner has already sent it in again from the right
+            var hit = Assert.Single(before, a => !a.Item1.gameObject.activeSelf || a.Item1.transform.position.x > a.Item2 + 1f).Item1;
+            Assert.True(hit.gameObject.activeSelf ? hit.transform.position.x >= 14f : !pool.DespawnedObjects.Contains(hit.transform));
+
+            game.Do("click PauseBtn", "click QuitBtn");
+            Assert.Equal(1, PlayerPrefs.GetInt("KilledEnemies"));
+        }
+    }
+
+    [Fact]
     public void PassingTheCloudScoreBringsTheCloudNewBackgroundsZoomAndMoreLanesAndEndsThePowerups()
     {
         using (var game = new Game(new { FortuneInt = 60, BoostAmount = 1 }))
         {
-            GameManager.Instance._startOnCloud = true;
             game.StartRun("EasyBtn");
             Assert.True(GameManager.Instance.spreadingProjectiles);
-            game.WaitUntil(() => GameManager.Instance._onCloud, 1f);
+            game.WaitUntil(() => GameManager.Instance._onCloud, 120f, () => game.HuntAliens());
             Assert.Contains("sprite TransitionCloud", game.Do("wait 0.02"));
 
             game.WaitUntil(() => !GameManager.Instance._onCloud, 30f);

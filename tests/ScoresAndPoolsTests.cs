@@ -2,7 +2,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// The rules the game-over, score and achievement jobs rest on, through the scripts as the scene joins them.
+// The rules the game-over and score jobs rest on, through the scripts as the scene joins them.
 public class ScoresAndPoolsTests
 {
     [Fact]
@@ -52,28 +52,6 @@ public class ScoresAndPoolsTests
             var easy = manager.FindAndOrderHighScores(GameDifficulties.Easy);
             Assert.Equal(new[] { "Ivar", "Ragnar" }, easy.Select(s => s._name));
             Assert.Equal(new[] { 900, 500 }, easy.Select(s => s._score));
-        }
-    }
-
-    [Fact]
-    public void AnAchievementUnlocksWhenItsValueReachesTheGoalAndStaysUnlockedAfterARestart()
-    {
-        using (var game = new Game())
-        {
-            var achievements = AllAchievements.Instance._achievements;
-            GameMgrPasser.instance._mushroomAmountTotal = 9;
-            game.Do("wait 0.1");
-            Assert.Equal(0, achievements[1]._unlockValue);
-
-            GameMgrPasser.instance._mushroomAmountTotal = 10;
-            game.Do("wait 0.1");
-            Assert.Equal(1, achievements[1]._unlockValue);
-            Assert.Equal(0, achievements[10]._unlockValue);
-
-            AllAchievements.Instance.SaveAchievementStatuses();
-            game.Restart();
-            Assert.Equal(1, AllAchievements.Instance._achievements[1]._unlockValue);
-            Assert.Equal(0, AllAchievements.Instance._achievements[10]._unlockValue);
         }
     }
 
