@@ -12,7 +12,7 @@ public class Alien : MonoBehaviour
 	}
 
 	void Update(){
-	transform.position += Vector3.left * _movementSpeed * GameManager.Instance.GameSpeed * Time.deltaTime;
+		transform.position += Vector3.left * _movementSpeed * GameManager.Instance.GameSpeed * Time.deltaTime;
 		Vector3 _pos = Camera.main.WorldToViewportPoint(new Vector2(transform.position.x + _colliderSize, 0));
 
 		if (_pos.x < 0) {

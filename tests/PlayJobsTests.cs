@@ -33,11 +33,11 @@ public class PlayJobsTests
             Assert.True(GameManager.Instance.PlayerHighScore >= 1);
 
             // the runes trailing to the next mushroom travel left with it
-            game.WaitUntil(() => Runtime.All<Rune>().Any(r => r.gameObject.activeInHierarchy && r.transform.position.x > 0f), 20f);
-            var rune = Runtime.All<Rune>().First(r => r.gameObject.activeInHierarchy && r.transform.position.x > 0f).transform;
-            float x = rune.position.x;
+            Rune rune = null;
+            game.WaitUntil(() => (rune = Runtime.All<Rune>().FirstOrDefault(r => r.gameObject.activeInHierarchy && r.transform.position.x > 0f)) != null, 20f);
+            float x = rune.transform.position.x;
             game.Do("wait 0.1");
-            Assert.True(rune.position.x < x - 0.1f);
+            Assert.True(rune.transform.position.x < x - 0.1f);
 
             // resting at the bottom of the screen, out of the planet's way; the camera shakes as it comes, then is back
             var camera = CameraShake.instance.transform;
