@@ -70,7 +70,7 @@ public class AllAchievements : MonoBehaviour {
 						return GameMgrPasser.instance.multiplier;
 
 		if (_valueName == "BubbleScore")
-			return GameMgrPasser.instance.multiplier;
+			return GameManager.Instance.bubblescore;
 		if (_valueName == "ProjectileCount")
 						return GameMgrPasser.instance.projectileCount;
 		if (_valueName == "ShotProjectiles")

@@ -11,6 +11,7 @@ public class AsteroidSccript : MonoBehaviour
     public AudioSource _planetSound;
 
     private bool _laughed;
+    private float _laughDelay;  // the laugh timer each planet starts with
 
     void Awake()
     {
@@ -26,11 +27,13 @@ public class AsteroidSccript : MonoBehaviour
             //Then destroy this. This enforces our singleton pattern, meaning there can only ever be one alien planet.
             Destroy(gameObject);
         }
+        _laughDelay = laughtimer;
     }
 
     void OnEnable()
     {
         _laughed = false;
+        laughtimer = _laughDelay;
     }
 
     void Update()

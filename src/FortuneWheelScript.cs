@@ -182,7 +182,7 @@ public class FortuneWheelScript : MonoBehaviour
                 PersistentSingleton<GameManager>.Instance.spreadingProjectiles = false;
                 PersistentSingleton<GameManager>.Instance.projectilePenetration = true;
 
-                endPoint = _fwPoints[UnityEngine.Random.Range(2, 3)];
+                endPoint = _fwPoints[UnityEngine.Random.Range(2, 4)];
                 SoundManager.instance.fwSoundIndex = 0;
                 _showablePopup = _penPopup;
                 Menus.Instance._activeButton = Menus.Instance._penBtnIG;

@@ -257,6 +257,7 @@ public class GameManager : PersistentSingleton<GameManager>
                 Menus.Instance.DeactivateAllPopups();
                 _gameTime = 0;
                 _gameMinutes = 0;
+                _gameHours = 0;
                 startplay = true;
             }
            
@@ -680,7 +681,7 @@ public class GameManager : PersistentSingleton<GameManager>
         FortuneWheelNew.Instance._dm._bubbleScore = PlayerPrefs.GetInt("BubbleScore");
         FortuneWheelNew.Instance._dm._mushroomAmount = PlayerPrefs.GetInt("Mushrooms");
         FortuneWheelNew.Instance._dm._spins = PlayerPrefs.GetInt("Spins",1);
-        _xpReqForLvl = PlayerPrefs.GetInt("XpReqPrefs");
+        _xpReqForLvl = PlayerPrefs.GetInt("XpReqPrefs", 100);
         _previousXpReq = PlayerPrefs.GetInt("PrevXpReqPrefs");
         _boostAmount = PlayerPrefs.GetInt("BoostAmount");
         MusicManager.instance._volume = PlayerPrefs.GetFloat("MusicVol", 1);

@@ -241,8 +241,7 @@ public class Menus : MonoBehaviour
                 }
                 else
                 {
-                    AuthenticatePlayer();
-                    Social.ShowAchievementsUI();
+                    Social.localUser.Authenticate(success => { if (success) Social.ShowAchievementsUI(); });
                 }
 	            break;
 

@@ -163,6 +163,7 @@ public class PlayerControls : MonoBehaviour
 		if(_fadeAway)
 		{
 			StartCoroutine(FadeShield(0f, 1f));
+			_fadeAway = false;
 		}
 		if ((_currentPlatform == Platform.iOS) || UnityEngine.Application.isEditor) //if we are running the game in an ios device or in the editor we execute this, else
 		{
@@ -240,7 +241,7 @@ public class PlayerControls : MonoBehaviour
 					{
 						_jumpButtonDown = true;						// We set the jump button on true to activate the behaviour in the fixed update
 					}
-					if (touch[i].position.x < Screen.width * 0.5F && touch[i].phase == TouchPhase.Began && GameManager.Instance.ProjectileCount > 0 && GameManager.Instance.CurrentCharacterMode != CharacterMode.Berserk	&& GameManager.Instance.CurrentState != GameState.Pause)
+					if (touch[i].position.x < Screen.width * 0.5F && touch[i].phase == TouchPhase.Began && GameManager.Instance.ProjectileCount > 0 && GameManager.Instance.CurrentCharacterMode != CharacterMode.Berserk	&& GameManager.Instance.CurrentState != GameState.Pause && _canShoot)
 					{
 						Shoot();
 					}
@@ -329,7 +330,7 @@ public class PlayerControls : MonoBehaviour
 					_duplicateCollider.enabled = false; // set the duplicate collider to false to avoid any collisions out of the screen
 					_vomitDuplicate.enabled = false;
 				}
-				if (_playerPos.y > 0.5f && _playerPos.y < 80f && GameManager.Instance._startBerserking) // if the collider is spreading outside the screen is going to create a duplicate just after overspanning 20% of the screen
+				if (_playerPos.y > 0.5f && _playerPos.y < 0.8f && GameManager.Instance._startBerserking) // if the collider is spreading outside the screen is going to create a duplicate just after overspanning 20% of the screen
 				{
 					_vomitDuplicateObject.transform.position = new Vector3(1, _newPos.y, transform.position.z);
 					_vomitDuplicate.enabled = true;	// set the duplicate colldier to true

@@ -33,6 +33,7 @@ public class Projectile : MonoBehaviour
 	void OnEnable()
 	{
 		_addColliderObject.SetActive (false);
+		AddCheck ();
 		PersistentSingleton<GameManager>.Instance._shotProjectiles++;
 	}
 

@@ -58,7 +58,7 @@ public class SpawnManager : MonoBehaviour {
     {
         while(randomizerlocation == lastrandompickuploc)
         {
-            randomizerlocation = Random.Range(0, 8);
+            randomizerlocation = Random.Range(0, spawnpositions.Length);
         }
         Transform powerUp = PoolManager.SpawnPools["PickUps"].Spawn(pickup.gameObject.name,spawnpositions[randomizerlocation]);
         lastrandompickuploc = randomizerlocation;
@@ -67,7 +67,7 @@ public class SpawnManager : MonoBehaviour {
     {
         while (randomizerlocation == lastrandomenemyloc)
         {
-            randomizerlocation = Random.Range(0, 8);
+            randomizerlocation = Random.Range(0, spawnpositions.Length);
         }
 
         
@@ -84,7 +84,7 @@ public class SpawnManager : MonoBehaviour {
     {
         while (randomizerlocation == lastrandomenemyloc)
         {
-            randomizerlocation = Random.Range(0, 8);
+            randomizerlocation = Random.Range(0, spawnpositions.Length);
         }
         randomizergraphics = Random.Range(0, 2);
         Transform enemy = PoolManager.SpawnPools["Enemies"].Spawn(asteroid.gameObject.name, spawnpositions[randomizerlocation]);

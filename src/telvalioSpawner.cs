@@ -171,7 +171,7 @@ public class TelvalioSpawner : MonoBehaviour
         }
         for (int arrayPos = _spawnLocations.Count - 1; arrayPos > counter; arrayPos--)
         {
-            int randomPosition = Random.Range(counter, _spawnLocations.Count);
+            int randomPosition = Random.Range(counter, arrayPos + 1);
             Vector2 valAtArrayPos = _spawnLocations[randomPosition];
             _spawnLocations[randomPosition] = _spawnLocations[arrayPos];
             _spawnLocations[arrayPos] = valAtArrayPos;
@@ -213,7 +213,7 @@ public class TelvalioSpawner : MonoBehaviour
                     Transform enemy = PoolManager.SpawnPools["Enemies"].Spawn(enemies[rnd].gameObject.name, spawnLocations[i], Quaternion.identity);
                 }
 
-                else if (GameManager.Instance.PlayerHighScore > _logoSpawnLimits[_logoIndex])
+                else if (_logoIndex < _logoSpawnLimits.Length && GameManager.Instance.PlayerHighScore > _logoSpawnLimits[_logoIndex])
                 {
                     Transform powerUp = PoolManager.SpawnPools["PickUps"].Spawn("Logo", spawnLocations[i]);
                     GameMgrPasser.instance._mushroomsInRun += 1;
@@ -259,7 +259,7 @@ public class TelvalioSpawner : MonoBehaviour
                     }
                     previousShroom = powerUp;
                 }
-                else if (GameManager.Instance.PlayerHighScore > _logoSpawnLimits[_logoIndex])
+                else if (_logoIndex < _logoSpawnLimits.Length && GameManager.Instance.PlayerHighScore > _logoSpawnLimits[_logoIndex])
                 {
                     Transform powerUp = PoolManager.SpawnPools["PickUps"].Spawn("Logo", spawnLocations[i]);
                     GameMgrPasser.instance._mushroomsInRun += 1;

@@ -216,6 +216,7 @@ namespace UnityEngine
         {
             FrameCount++;
             Input.BeginFrame();
+            Social.Frame();
             RunStarts();
             if (Time.timeScale > 0f)
             {

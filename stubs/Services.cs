@@ -1,6 +1,6 @@
 // Stand-ins for Unity's Social API, Advertisements and Analytics, and for the Google Play Games plug-in:
-// not them. Nothing leaves this machine: sign-in succeeds as a local player, reports are kept for the run
-// and printed, the rewarded video "plays" at once and the analytics events are printed.
+// not them. Nothing leaves this machine: sign-in succeeds as a local player on the next frame, reports are
+// kept for the run and printed, the rewarded video "plays" at once and the analytics events are printed.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -27,14 +27,26 @@ namespace UnityEngine
     {
         sealed class LocalUser : ILocalUser
         {
+            // Sign-in is asynchronous: it completes on the next frame, then calls back.
+            readonly List<Action<bool>> _waiting = new List<Action<bool>>();
+
             public bool authenticated { get; set; }
             public string userName { get { return "LocalPlayer"; } }
 
             public void Authenticate(Action<bool> callback)
             {
-                if (!authenticated) Console.WriteLine("Social: signed in as " + userName);
+                if (authenticated) callback?.Invoke(true);
+                else _waiting.Add(callback);
+            }
+
+            internal void Complete()
+            {
+                if (_waiting.Count == 0) return;
+                Console.WriteLine("Social: signed in as " + userName);
                 authenticated = true;
-                callback?.Invoke(true);
+                var waiting = _waiting.ToArray();
+                _waiting.Clear();
+                foreach (var callback in waiting) callback?.Invoke(true);
             }
         }
 
@@ -53,6 +65,8 @@ namespace UnityEngine
             _scores.Clear();
             _achievements.Clear();
         }
+
+        internal static void Frame() { _user.Complete(); }
 
         public static ILocalUser localUser { get { return _user; } }
 
@@ -82,6 +96,11 @@ namespace UnityEngine
 
         public static void ShowAchievementsUI()
         {
+            if (!_user.authenticated)
+            {
+                Console.WriteLine("Social: achievements not shown: no player signed in");
+                return;
+            }
             Console.WriteLine("Social: achievements: " + (_achievements.Count == 0 ? "none reported"
                 : string.Join(", ", _achievements.Select(a => a.Key + " " + a.Value.ToString(CultureInfo.InvariantCulture) + "%"))));
         }

@@ -15,6 +15,8 @@ public class MenuJobsTests
             Assert.Contains("menu: MainMenu, state: InMenus", game.Screen);
             Assert.Contains("text Menus/MainMenu/MainTitle: Prospect", game.Screen);
             Assert.Contains("text Menus/MainMenu/MainLevel: LVL: 0", game.Screen);
+            // with nothing saved, the first level asks the default 100 XP
+            Assert.Equal(100, GameManager.Instance._xpReqForLvl);
         }
     }
 
@@ -23,11 +25,14 @@ public class MenuJobsTests
     {
         using (var game = new Game())
         {
+            // not signed in yet: the achievements show once the sign-in is done
+            game.Do("click HighScoresBtn");
+            Assert.Contains("Social: achievements:", game.Output);
             Assert.Contains("menu: FortuneWheelScreen", game.Do("click PlayBtn"));
             Assert.Contains("menu: MainMenu", game.Do("click FWBackBtn"));
             Assert.Contains("menu: Options", game.Do("click OptionsBtn"));
             game.Do("click OptionsBackBtn", "click HighScoresBtn");
-            Assert.Contains("Social: achievements:", game.Output);
+            Assert.Equal(2, game.Output.Split('\n').Count(l => l.StartsWith("Social: achievements:")));
 
             game.Do("click FBButton", "click YTButton", "click TButton", "click FTButton", "click IGButton");
             game.Do("click PlayBtn", "click PlayBtnFW", "click FBButtonDif", "click YTButtonDif", "click TButtonDif",

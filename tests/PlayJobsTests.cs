@@ -72,6 +72,26 @@ public class PlayJobsTests
     }
 
     [Fact]
+    public void AHammerThrownAgainFromThePoolAtThePlanetsLevelGetsItsExtraCollider()
+    {
+        using (var game = new Game())
+        {
+            game.StartRun("EasyBtn");
+            // thrown from the middle of the screen: no extra collider
+            game.Do("touch 1500 540");
+            var hammer = Game.Active<Projectile>("Projectile");
+            Assert.False(hammer._addColliderObject.activeSelf);
+            game.WaitUntil(() => !hammer.gameObject.activeSelf, 3f);
+
+            // the same hammer again, thrown from the bottom, where the planet passes
+            game.Do("touch 1500 540");
+            Assert.True(hammer.gameObject.activeSelf);
+            Assert.True(PlayerControls.Instance._playerPos.y < 0.3f);
+            Assert.True(hammer._addColliderObject.activeSelf);
+        }
+    }
+
+    [Fact]
     public void InvertedControlsSwapTheHalves()
     {
         using (var game = new Game(new { InvertedControls = 1 }))
@@ -85,6 +105,13 @@ public class PlayJobsTests
 
             Assert.Contains("sprite Projectile", game.Do("touch 300 540"));
             Assert.Equal(8, GameManager.Instance.ProjectileCount);
+        }
+        using (var game = new Game(new { InvertedControls = 1, FortuneInt = 60, BoostAmount = 1 }))
+        {
+            // the won powerup's popup allows no throw: the tap on the throwing half only starts the run
+            game.Do("click PlayBtn", "click PlayBtnFW", "click EasyBtn", "touch 300 540");
+            Assert.True(GameManager.Instance.startplay);
+            Assert.Equal(9, GameManager.Instance.ProjectileCount);
         }
     }
 
