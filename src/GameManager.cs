@@ -18,7 +18,7 @@ public class GameManager : PersistentSingleton<GameManager>
     private TelvalioSpawner _spawner;
     private GameObject _player;
     private Rigidbody2D _playerRigid;
-    private int _currentMaxSore;
+    private int _currentMaxScore;
     public float _gameSpeed;
     public float _speedUpTimer;
     private float defaultspeed;
@@ -91,7 +91,7 @@ public class GameManager : PersistentSingleton<GameManager>
         _projectileCount = 3;
         _playerHighScore = 0.0f;
         _scaleSubstract = 0.05f;
-        _currentMaxSore = Parallax.Instance.scoresForCloud[0];
+        _currentMaxScore = Parallax.Instance.scoresForCloud[0];
         _phaseId = 1;
         _playerMultiplier = 1.0f;
         _gamePlay.transform.gameObject.SetActive(false);
@@ -352,7 +352,7 @@ public class GameManager : PersistentSingleton<GameManager>
         SetLocalScores();
         _gameSpeed = 2.5f;
         _scoreTimer = 0;
-        _currentMaxSore = Parallax.Instance.scoresForCloud[0];
+        _currentMaxScore = Parallax.Instance.scoresForCloud[0];
         _playerHighScore = 0;
         CurrentCharacterMode = CharacterMode.Small;
         _playerMultiplier = 1.0d;
@@ -438,10 +438,10 @@ public class GameManager : PersistentSingleton<GameManager>
         get { return _player; }
     }
 
-    public int CurrentMaxSore
+    public int CurrentMaxScore
     {
-        get { return _currentMaxSore; }
-        set { _currentMaxSore = value; }
+        get { return _currentMaxScore; }
+        set { _currentMaxScore = value; }
     }
 
     public float GameSpeed

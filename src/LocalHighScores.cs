@@ -177,7 +177,7 @@ public class LocalHighScores : MonoBehaviour
         }
     }
 
-    private void TransformListMemebersToAnother(List<float> _original, List<float> _target)
+    private void CopyListMembersToAnother(List<float> _original, List<float> _target)
     {
         _target.Clear();
         foreach (var item in _original)

@@ -85,7 +85,7 @@ public class Parallax : MonoBehaviour {
                     }
                 }
             }
-            if (GameManager.Instance.PlayerHighScore >= GameManager.Instance.CurrentMaxSore && !GameManager.Instance._onCloud) {
+            if (GameManager.Instance.PlayerHighScore >= GameManager.Instance.CurrentMaxScore && !GameManager.Instance._onCloud) {
                 StartCoroutine(ChangeBackgrounds());
             }
         }
@@ -101,7 +101,7 @@ public class Parallax : MonoBehaviour {
     //Korvataan fog ja mountain spritet uudemmilla kun tietyt ehdot täyttyvät.
     IEnumerator ChangeBackgrounds() {
         GameManager.Instance._onCloud = true;
-        GameManager.Instance.CurrentMaxSore = scoresForCloud[GameManager.Instance.numberOfCloudPhase];
+        GameManager.Instance.CurrentMaxScore = scoresForCloud[GameManager.Instance.numberOfCloudPhase];
         GameManager.Instance.numberOfCloudPhase++;
 
         if(GameManager.Instance.PhaseId < 8) {

@@ -405,7 +405,7 @@ public class PlayerControls : MonoBehaviour
 		}
 		else
 		{
-			SoundManager.instance.PlayProjectileSoudn();
+			SoundManager.instance.PlayProjectileSound();
 
 			PoolManager.SpawnPools["Misc"].Spawn("Projectile", _bulletStartPos.position, Quaternion.identity); // we make the start bullet position to spawn from the gameobject we created
 		}

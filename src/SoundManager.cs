@@ -126,7 +126,7 @@ public class SoundManager : MonoBehaviour
         int choice = Random.Range(0, collectionSounds.Length);
         Collectsounds.PlayOneShot(collectionSounds[choice]);
     }
-    public void PlayProjectileSoudn()
+    public void PlayProjectileSound()
     {
         Projectilesounds.PlayOneShot(shootsound);
     }

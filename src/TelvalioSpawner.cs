@@ -41,7 +41,7 @@ public class TelvalioSpawner : MonoBehaviour
     [HideInInspector]
     public bool _resetLocations;
 
-    private float interWallInUse;
+    private float intervalInUse;
     [HideInInspector]
     public int _logoIndex;
     [HideInInspector]
@@ -179,19 +179,19 @@ public class TelvalioSpawner : MonoBehaviour
         return _spawnLocations;
     }
 
-    IEnumerator SpawnObjects(float _interwall)
+    IEnumerator SpawnObjects(float _interval)
     {
         if (GameManager.Instance._beginningSpawning)
         {
-            interWallInUse = 0f;
+            intervalInUse = 0f;
         }
         else
         {
-            interWallInUse = _interwall;
+            intervalInUse = _interval;
         }
         for (int i = 0; i < spawnLocations.Count; i++)
         {
-            yield return new WaitForSeconds(interWallInUse);
+            yield return new WaitForSeconds(intervalInUse);
 
             int rnd = Random.Range(0, enemies.Length);
             if (GameManager.Instance.PlayerHighScore > 120000)
@@ -286,11 +286,11 @@ public class TelvalioSpawner : MonoBehaviour
             }
             if (GameManager.Instance._beginningSpawning)
             {
-                interWallInUse = 0f;
+                intervalInUse = 0f;
             }
             else
             {
-                interWallInUse = _interwall;
+                intervalInUse = _interval;
             }
 
             if (i >= 0)

@@ -14,7 +14,7 @@ public class PlayJobsTests
             var player = PlayerControls.Instance.transform;
             Assert.True(GameManager.Instance.startplay);
             // the first run starts below the first cloud score, in the normal phase
-            Assert.Equal(2500, GameManager.Instance.CurrentMaxSore);
+            Assert.Equal(2500, GameManager.Instance.CurrentMaxScore);
             Assert.False(GameManager.Instance._onCloud);
             float start = player.position.y;
             game.Do("touch 300 540 0.4");
@@ -179,7 +179,7 @@ public class PlayJobsTests
             Assert.Equal(6, TelvalioSpawner.Instance.numberOfLanes);
             Assert.Equal(6, TelvalioSpawner.Instance.spawnLocations.Count);
             Assert.False(GameManager.Instance.spreadingProjectiles);
-            Assert.Equal(Parallax.Instance.scoresForCloud[1], GameManager.Instance.CurrentMaxSore);
+            Assert.Equal(Parallax.Instance.scoresForCloud[1], GameManager.Instance.CurrentMaxScore);
         }
     }
 
