@@ -160,9 +160,9 @@ public class Menus : MonoBehaviour
 		
     }
 	
-    void OnClickButton(GameObject _trippyLogo)
+    void OnClickButton(GameObject _button)
 	{
-		switch (_trippyLogo.gameObject.name) 
+		switch (_button.name) 
 		{
 	        #region Main Menu
 	        case "PlayBtn":
@@ -174,10 +174,9 @@ public class Menus : MonoBehaviour
 
                 AuthenticatePlayer();
 
-                string _speed = "Main Menu";
                 Dictionary<string, object> eventValues1 = new Dictionary<string, object>();
                 eventValues1.Add("Time", GameManager.Instance.CalculateMinutes(_timeSpentInScreen));
-                Analytics.CustomEvent(_speed, eventValues1);
+                Analytics.CustomEvent("Main Menu", eventValues1);
                 _timeSpentInScreen = 0;
 
                 break;
@@ -212,10 +211,9 @@ public class Menus : MonoBehaviour
                 SetUpPopUp();
                 SetHammerSprite();
 
-                string _speed2 = "FortuneWheel";
                 Dictionary<string, object> eventValues2 = new Dictionary<string, object>();
                 eventValues2.Add("Time", GameManager.Instance.CalculateMinutes(_timeSpentInScreen));
-                Analytics.CustomEvent(_speed2, eventValues2);
+                Analytics.CustomEvent("FortuneWheel", eventValues2);
                 _timeSpentInScreen = 0;
 
                 SetIndicatorSprites();
@@ -225,10 +223,9 @@ public class Menus : MonoBehaviour
                 PersistentSingleton<UIManager>.Instance.SetMenuState(MenuState.Options);
                 SwapInvertButton();
 
-                string _speed3 = "Main Menu";
                 Dictionary<string, object> eventValues3 = new Dictionary<string, object>();
                 eventValues3.Add("Time", GameManager.Instance.CalculateMinutes(_timeSpentInScreen));
-                Analytics.CustomEvent(_speed3, eventValues3);
+                Analytics.CustomEvent("Main Menu", eventValues3);
                 _timeSpentInScreen = 0;
 
                 OptionsScript.instance.SetSliders();
@@ -254,10 +251,9 @@ public class Menus : MonoBehaviour
                 GameManager.Instance.SaveDataToPlayerPrefs();
                 GameManager.Instance.LoadDataFromPlayerPrefs();
 
-                string _speed4 = "Options Screen";
                 Dictionary<string, object> eventValues4 = new Dictionary<string, object>();
                 eventValues4.Add("Time", GameManager.Instance.CalculateMinutes(_timeSpentInScreen));
-                Analytics.CustomEvent(_speed4, eventValues4);
+                Analytics.CustomEvent("Options Screen", eventValues4);
                 _timeSpentInScreen = 0;
 
 
@@ -282,20 +278,18 @@ public class Menus : MonoBehaviour
             case "HardBtn":
                 GameManager.Instance.CurrentDifficulty = GameDifficulties.Hard;
                 SetDifficultyOptions();
-                string _tag1 = "Difficulty Hard";
                 Dictionary<string, object> eventValues1b = new Dictionary<string, object>();
                 eventValues1b.Add("DifID", 3);
-                Analytics.CustomEvent(_tag1, eventValues1b);
+                Analytics.CustomEvent("Difficulty Hard", eventValues1b);
                 GameManager.Instance.SetGameState(GameState.Gameplay);
                 break;
 
             case "EasyBtn":
                 GameManager.Instance.CurrentDifficulty = GameDifficulties.Easy;
                 SetDifficultyOptions();
-                string _tag2 = "Difficulty Easy";
                 Dictionary<string, object> eventValues2b = new Dictionary<string, object>();
                 eventValues2b.Add("DifID", 1);
-                Analytics.CustomEvent(_tag2, eventValues2b);
+                Analytics.CustomEvent("Difficulty Easy", eventValues2b);
                 GameManager.Instance.SetGameState(GameState.Gameplay);
                 break;
 
@@ -303,20 +297,18 @@ public class Menus : MonoBehaviour
 
                 GameManager.Instance.CurrentDifficulty = GameDifficulties.Medium;
                 SetDifficultyOptions();
-                string _tag3b = "Difficulty Medium";
                 Dictionary<string, object> eventValues3b = new Dictionary<string, object>();
                 eventValues3b.Add("DifID", 2);
-                Analytics.CustomEvent(_tag3b, eventValues3b);
+                Analytics.CustomEvent("Difficulty Medium", eventValues3b);
                 GameManager.Instance.SetGameState(GameState.Gameplay);
                 break;
 
             case "UltraBtn":
                 GameManager.Instance.CurrentDifficulty = GameDifficulties.Viking;
                 SetDifficultyOptions();
-                string _tag4b = "Difficulty Viking";
                 Dictionary<string, object> eventValues4b = new Dictionary<string, object>();
                 eventValues4b.Add("DifID", 4);
-                Analytics.CustomEvent(_tag4b, eventValues4b);
+                Analytics.CustomEvent("Difficulty Viking", eventValues4b);
                 GameManager.Instance.SetGameState(GameState.Gameplay);
 	            break;
 
@@ -352,10 +344,9 @@ public class Menus : MonoBehaviour
                 TelvalioSpawner.Instance._resetLocations = true;
                 TelvalioSpawner.Instance.setSpawnLocations();
 
-                string _speed6 = "Retry";
                 Dictionary<string, object> eventValues6 = new Dictionary<string, object>();
                 eventValues6.Add("Play", 1);
-                Analytics.CustomEvent(_speed6, eventValues6);
+                Analytics.CustomEvent("Retry", eventValues6);
 
                 if (GameManager.Instance._boostAmount > 0)
                 {
@@ -402,10 +393,9 @@ public class Menus : MonoBehaviour
             case "AchBackBtn":
                 PersistentSingleton<UIManager>.Instance.SetMenuState(MenuState.MainMenu);
                 CheckTitle();
-                string _speed7 = "Achievement Screen";
                 Dictionary<string, object> eventValues7 = new Dictionary<string, object>();
                 eventValues7.Add("Time", GameManager.Instance.CalculateMinutes(_timeSpentInScreen));
-                Analytics.CustomEvent(_speed7, eventValues7);
+                Analytics.CustomEvent("Achievement Screen", eventValues7);
                 _timeSpentInScreen = 0;
                 break;
 
@@ -446,10 +436,9 @@ public class Menus : MonoBehaviour
                 RevertOriginalLocations();
                 CheckTitle();
 
-                string _tag8 = "FortuneWheel";
                 Dictionary<string, object> eventValues8 = new Dictionary<string, object>();
                 eventValues8.Add("Time", GameManager.Instance.CalculateMinutes(_timeSpentInScreen));
-                Analytics.CustomEvent(_tag8, eventValues8);
+                Analytics.CustomEvent("FortuneWheel", eventValues8);
                 _timeSpentInScreen = 0;
                 break;
 
@@ -464,10 +453,9 @@ public class Menus : MonoBehaviour
                     MusicManager.instance.sadMusic.Stop();
                     _popupActivated = false;
 
-                    string _tag9 = "Spinned";
                     Dictionary<string, object> eventValues9 = new Dictionary<string, object>();
                     eventValues9.Add("Fortunewheel Spin", true);
-                    Analytics.CustomEvent(_tag9, eventValues9);
+                    Analytics.CustomEvent("Spinned", eventValues9);
                 }
                 
                 break;
@@ -475,10 +463,9 @@ public class Menus : MonoBehaviour
             case "AdBtn":
                 GameManager.Instance.AdShowing();
 
-                string _tag3 = "Ad Started";
                 Dictionary<string, object> eventValues10 = new Dictionary<string, object>();
                 eventValues10.Add("Ad Started", true);
-                Analytics.CustomEvent(_tag3, eventValues10);
+                Analytics.CustomEvent("Ad Started", eventValues10);
 
                 break;
                 
@@ -639,10 +626,9 @@ public class Menus : MonoBehaviour
                 DeactivatePopup(OfferPopup.Instance.OfferPopupObj);
                 OfferPopup.Instance.PlayThroughs = 10;
 
-                string _tag5 = "Offer Declined";
                 Dictionary<string, object> eventValues5 = new Dictionary<string, object>();
                 eventValues5.Add("Offer Accept", "no");
-                Analytics.CustomEvent(_tag5, eventValues5);
+                Analytics.CustomEvent("Offer Declined", eventValues5);
 
                 break;
 
@@ -650,10 +636,9 @@ public class Menus : MonoBehaviour
                 
                 OfferPopup.Instance.AdShowing();
 
-                string _tag11 = "Offer Accepted";
                 Dictionary<string, object> eventValues11 = new Dictionary<string, object>();
                 eventValues11.Add("Offer Accept", "yes");
-                Analytics.CustomEvent(_tag11, eventValues11);
+                Analytics.CustomEvent("Offer Accepted", eventValues11);
                 
                 DeactivatePopup(OfferPopup.Instance.OfferPopupObj);
                 SetHammerSprite();

@@ -26,7 +26,7 @@ public class Parallax : MonoBehaviour {
     [HideInInspector] public int cloudPhasesCompleted;
     public int[] scoresForCloud = new int[100];
 
-    //add if you increase amount of sanus
+    //add if you increase amount of lanes
     public float _addAsteroidSpawnDist = 5;
     public double ezMultiplierMaxAdd = 12;
     public double medMultiplierMaxAdd = 1;

@@ -132,14 +132,14 @@ public class TelvalioSpawner : MonoBehaviour
     {
         spawnLocations.Clear();
         float height = gameCam.pixelHeight * _screenFillAmount;
-        float temp = height / numberOfLanes;
-        float start = temp * 0.5f;
+        float laneHeight = height / numberOfLanes;
+        float start = laneHeight * 0.5f;
         //getting the offstuf
         float offsetScreen = (1 - _screenFillAmount) / 2f;
 
         for (int i = 0; i < numberOfLanes; i++)
         {
-            Vector3 spawn = gameCam.ScreenToWorldPoint(new Vector3(100f, start + temp * i, 10.0f));
+            Vector3 spawn = gameCam.ScreenToWorldPoint(new Vector3(100f, start + laneHeight * i, 10.0f));
             if (i == 0)
             {
                 spawn.y = spawn.y + offsetScreen * 10;
@@ -344,9 +344,9 @@ public class TelvalioSpawner : MonoBehaviour
             AsteroidSccript.Instance._planetSound.Play();
         }
     }
-    public void setMod(int _temp)
+    public void setMod(int _mod)
     {
-        mod = _temp;
+        mod = _mod;
     }
     public void increaseScreenfill()
     {
