@@ -94,7 +94,7 @@ public class GameManager : PersistentSingleton<GameManager>
         _currentMaxScore = Parallax.Instance.scoresForCloud[0];
         _phaseId = 1;
         _playerMultiplier = 1.0f;
-        _gamePlay.transform.gameObject.SetActive(false);
+        _gamePlay.gameObject.SetActive(false);
         _currentPhase = GamePhase.Normal;
         GameSpeed = 1.5f;
 
@@ -513,7 +513,7 @@ public class GameManager : PersistentSingleton<GameManager>
 
             PlayerControls.Instance._doubleHealth = false;
 
-            (PlayerControls.Instance._doubleXp) = false;
+            PlayerControls.Instance._doubleXp = false;
 
             spreadingProjectiles = false;
 
@@ -651,8 +651,8 @@ public class GameManager : PersistentSingleton<GameManager>
     {
         PlayerPrefs.SetInt("PlayerXpPrefs", FortuneWheelNew.Instance._dm._playerXp);
         PlayerPrefs.SetInt("PlayerLvlPrefs", FortuneWheelNew.Instance._dm._playerLvl);
-        PlayerPrefs.SetInt("KilledEnemies", (FortuneWheelNew.Instance._dm._killedEnemiesAmount));
-        PlayerPrefs.SetInt("BubbleScore", (FortuneWheelNew.Instance._dm._bubbleScore));
+        PlayerPrefs.SetInt("KilledEnemies", FortuneWheelNew.Instance._dm._killedEnemiesAmount);
+        PlayerPrefs.SetInt("BubbleScore", FortuneWheelNew.Instance._dm._bubbleScore);
         PlayerPrefs.SetInt("Mushrooms", FortuneWheelNew.Instance._dm._mushroomAmount);
         PlayerPrefs.SetInt("Spins", FortuneWheelNew.Instance._dm._spins);
         PlayerPrefs.SetInt("XpReqPrefs", _xpReqForLvl);

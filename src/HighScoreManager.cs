@@ -37,12 +37,7 @@ public class HighScoreManager : PersistentSingleton<HighScoreManager>
 
     public Scores[] FindAndOrderHighScores(GameDifficulties _difficulty)
     {
-        Scores[] _pb = null;
-
-        int _length = System.Array.FindAll(_playerHighScores.ToArray(), x => x._difficulty == _difficulty).Count();
-
-        _pb = new Scores[_length];
-        _pb = System.Array.FindAll(_playerHighScores.ToArray(), x => x._difficulty == _difficulty);
+        Scores[] _pb = System.Array.FindAll(_playerHighScores.ToArray(), x => x._difficulty == _difficulty);
         _pb = _pb.OrderByDescending(_x => _x._score).ToArray();
 
         return _pb;

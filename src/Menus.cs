@@ -145,8 +145,6 @@ public class Menus : MonoBehaviour
 			PersistentSingleton<UIManager>.Instance.MenuButtons.Add(_tmpButton.name, _button);
 		}
 
-        var sliders = FindObjectsOfType<Slider>();
-	
         _pauseButton = GameObject.Find("Menus/InGame/PauseBtn").GetComponent<Image>();
         _playerScoreText = GameObject.Find ("Menus/InGame/PlayerScore").GetComponent<Text> ();
 		_vikingLogo = GameObject.Find ("Menus/MainMenu/VikingLogo").GetComponent<Transform> ();

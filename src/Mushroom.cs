@@ -13,11 +13,9 @@ public class Mushroom : PickUp
 
 
 
-			GameMgrPasser gMgr = GameMgrPasser.instance;
-		
 			GameManager.Instance.Player.transform.localScale = new Vector2(GameManager.Instance.Player.transform.localScale.x +  GameManager.Instance.ScaleSubstract,GameManager.Instance.Player.transform.localScale.y + GameManager.Instance.ScaleSubstract);
 
-		gMgr._mushroomAmountTotal ++;
+		GameMgrPasser.instance._mushroomAmountTotal ++;
 
 		PoolManager.SpawnPools ["Misc"].Spawn("MushroomParticles",transform.position,Quaternion.identity);
 		

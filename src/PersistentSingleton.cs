@@ -6,7 +6,7 @@ public class PersistentSingleton<T> : MonoBehaviour where T : Component {
     public static T Instance {
         get {
             if(_instance == null) {
-                _instance = new GameObject(typeof(T).Name.ToString()).AddComponent<T>();
+                _instance = new GameObject(typeof(T).Name).AddComponent<T>();
             }
             return _instance;
         }

@@ -60,7 +60,7 @@ public class SpawnManager : MonoBehaviour {
         {
             randomizerlocation = Random.Range(0, spawnpositions.Length);
         }
-        Transform powerUp = PoolManager.SpawnPools["PickUps"].Spawn(pickup.gameObject.name,spawnpositions[randomizerlocation]);
+        PoolManager.SpawnPools["PickUps"].Spawn(pickup.gameObject.name,spawnpositions[randomizerlocation]);
         lastrandompickuploc = randomizerlocation;
     }
     void SpawnEnemies()

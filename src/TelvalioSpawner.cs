@@ -198,11 +198,11 @@ public class TelvalioSpawner : MonoBehaviour
             {
                 if (GameManager.Instance.CurrentPhase == GamePhase.Cloud)
                 {
-                    Transform powerUp = PoolManager.SpawnPools["PickUps"].Spawn(shroom.gameObject.name, spawnLocations[i]);
+                    PoolManager.SpawnPools["PickUps"].Spawn(shroom.gameObject.name, spawnLocations[i]);
                 }
                 else
                 {
-                    Transform enemy = PoolManager.SpawnPools["Enemies"].Spawn(enemies[rnd].gameObject.name, spawnLocations[i], Quaternion.identity);
+                    PoolManager.SpawnPools["Enemies"].Spawn(enemies[rnd].gameObject.name, spawnLocations[i], Quaternion.identity);
                 }
             }
             //if prilly it should be an enemy
@@ -210,7 +210,7 @@ public class TelvalioSpawner : MonoBehaviour
             {
                 if ((i + 1) % mod == 0)
                 {
-                    Transform enemy = PoolManager.SpawnPools["Enemies"].Spawn(enemies[rnd].gameObject.name, spawnLocations[i], Quaternion.identity);
+                    PoolManager.SpawnPools["Enemies"].Spawn(enemies[rnd].gameObject.name, spawnLocations[i], Quaternion.identity);
                 }
 
                 else if (_logoIndex < _logoSpawnLimits.Length && GameManager.Instance.PlayerHighScore > _logoSpawnLimits[_logoIndex])
@@ -219,8 +219,7 @@ public class TelvalioSpawner : MonoBehaviour
                     GameMgrPasser.instance._mushroomsInRun += 1;
                     if (previousShroom != null)
                     {
-                        Vector2 temp = previousShroom.transform.position;
-                        SpawnRunes(temp, powerUp);
+                        SpawnRunes(previousShroom.transform.position, powerUp);
                     }
                     previousShroom = powerUp;
                     GameManager.Instance._firetailTime = 0;
@@ -232,8 +231,7 @@ public class TelvalioSpawner : MonoBehaviour
                     GameMgrPasser.instance._mushroomsInRun += 1;
                     if (previousShroom != null)
                     {
-                        Vector2 temp = previousShroom.transform.position;
-                        SpawnRunes(temp, powerUp);
+                        SpawnRunes(previousShroom.transform.position, powerUp);
                     }
                     previousShroom = powerUp;
                 }
@@ -242,11 +240,11 @@ public class TelvalioSpawner : MonoBehaviour
             {
                 if (i % mod != 0)
                 {
-                    Transform enemy = PoolManager.SpawnPools["Enemies"].Spawn(enemies[rnd].gameObject.name, spawnLocations[i], Quaternion.identity);
+                    PoolManager.SpawnPools["Enemies"].Spawn(enemies[rnd].gameObject.name, spawnLocations[i], Quaternion.identity);
                 }
                 else if (GameManager.Instance.CurrentDifficulty == GameDifficulties.Viking && GameManager.Instance.CurrentPhase == GamePhase.Standard)
                 {
-                    Transform enemy = PoolManager.SpawnPools["Enemies"].Spawn(enemies[rnd].gameObject.name, spawnLocations[i], Quaternion.identity);
+                    PoolManager.SpawnPools["Enemies"].Spawn(enemies[rnd].gameObject.name, spawnLocations[i], Quaternion.identity);
                 }
                 else if (GameManager.Instance.CurrentDifficulty == GameDifficulties.Viking && GameManager.Instance.CurrentPhase == GamePhase.Cloud)
                 {
@@ -254,8 +252,7 @@ public class TelvalioSpawner : MonoBehaviour
                     GameMgrPasser.instance._mushroomsInRun += 1;
                     if (previousShroom != null)
                     {
-                        Vector2 temp = previousShroom.transform.position;
-                        SpawnRunes(temp, powerUp);
+                        SpawnRunes(previousShroom.transform.position, powerUp);
                     }
                     previousShroom = powerUp;
                 }
@@ -265,8 +262,7 @@ public class TelvalioSpawner : MonoBehaviour
                     GameMgrPasser.instance._mushroomsInRun += 1;
                     if (previousShroom != null)
                     {
-                        Vector2 temp = previousShroom.transform.position;
-                        SpawnRunes(temp, powerUp);
+                        SpawnRunes(previousShroom.transform.position, powerUp);
                     }
                     previousShroom = powerUp;
                     GameManager.Instance._firetailTime = 0;
@@ -278,8 +274,7 @@ public class TelvalioSpawner : MonoBehaviour
                     GameMgrPasser.instance._mushroomsInRun += 1;
                     if (previousShroom != null)
                     {
-                        Vector2 temp = previousShroom.transform.position;
-                        SpawnRunes(temp, powerUp);
+                        SpawnRunes(previousShroom.transform.position, powerUp);
                     }
                     previousShroom = powerUp;
                 }
@@ -320,21 +315,21 @@ public class TelvalioSpawner : MonoBehaviour
         {
             for (int i = 0; i < runeAmnt - 1; i++)
             {
-                Transform runeSaffinRockWithTheUK = PoolManager.SpawnPools["PickUps"].Spawn(rune.gameObject.name, new Vector2(temp.x += xIncrement, temp.y += increment));
+                PoolManager.SpawnPools["PickUps"].Spawn(rune.gameObject.name, new Vector2(temp.x += xIncrement, temp.y += increment));
             }
         }
         else
         {
             for (int i = 0; i < runeAmnt - 1; i++)
             {
-                Transform runeSaffinRockWithTheUK = PoolManager.SpawnPools["PickUps"].Spawn(rune.gameObject.name, new Vector2(temp.x += xIncrement, temp.y -= increment));
+                PoolManager.SpawnPools["PickUps"].Spawn(rune.gameObject.name, new Vector2(temp.x += xIncrement, temp.y -= increment));
             }
         }
 
     }
     public void SpawnMeteorite()
     {
-        Transform enemy = PoolManager.SpawnPools["Enemies"].Spawn("Asteroid", new Vector2(_asteroidXDist, 0f));
+        PoolManager.SpawnPools["Enemies"].Spawn("Asteroid", new Vector2(_asteroidXDist, 0f));
         canSpawnAsteroid = false;
         if (PersistentSingleton<GameManager>.Instance.CurrentState == GameState.Gameplay)
         {
