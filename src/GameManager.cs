@@ -303,11 +303,11 @@ public class GameManager : PersistentSingleton<GameManager>
         AsteroidSccript.Instance._planetSound.Stop();
         
 
-        foreach (KeyValuePair<string,SpawnPool> _keys in PoolManager.SpawnPools)
+        foreach (KeyValuePair<string,SpawnPool> _pool in PoolManager.SpawnPools)
         {
-            for (int i = PoolManager.SpawnPools[_keys.Key].DespawnedObjects.Count - 1; i >= 0; i--)
+            for (int i = _pool.Value.DespawnedObjects.Count - 1; i >= 0; i--)
             {
-                PoolManager.SpawnPools[_keys.Key].Despawn(PoolManager.SpawnPools[_keys.Key].DespawnedObjects[i], PoolManager.SpawnPools[_keys.Key].transform);
+                _pool.Value.Despawn(_pool.Value.DespawnedObjects[i], _pool.Value.transform);
             }
         }
         PlayerControls.Instance._minVelocity = -18;
